@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Enemy : MonoBehaviour
+{
+    public EnemyType enemyType;
+    public int id;
+}

@@ -1,0 +1,9 @@
+public enum EnemyType
+{
+    Bat,
+    BulletLauncher,
+    RotatingSpike,
+    Snake,
+    Spider,
+    Spike
+}

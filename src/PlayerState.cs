@@ -1,0 +1,10 @@
+public enum PlayerState
+{
+    None,
+    Idle,
+    Walk,
+    Jump,
+    Fall,
+    Climb,
+    Die
+}

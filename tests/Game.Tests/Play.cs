@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game as the host does: the scene loaded anew, then input, clicks and frames.
+/// </summary>
+static class Play
+{
+    static StringWriter output;
+
+    public static void Start(RuntimePlatform platform = RuntimePlatform.Android)
+    {
+        Engine.Reset();
+        Application.platform = platform;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        PlayerPrefs.DeleteAll();
+        output = new StringWriter();
+        Console.SetOut(output);
+        MainScene.Load();
+        Engine.Frame();
+    }
+
+    /// <summary>What was printed since the last call.</summary>
+    public static string Output()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
+    }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        return UIManager.screens.Where(s => s.gameObject.activeInHierarchy)
+            .SelectMany(s => s.gameObject.GetComponentsInChildren<T>()).FirstOrDefault(c => c.name == name);
+    }
+
+    public static void Click(string button)
+    {
+        EventSystem.current.Click(Find<Button>(button));
+        Engine.Frame();
+    }
+
+    public static void Press(KeyCode key)
+    {
+        Input.PressKey(key);
+        Engine.Frame();
+    }
+
+    public static void Release(KeyCode key)
+    {
+        Input.ReleaseKey(key);
+        Engine.Frame();
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 60); i++)
+            Engine.Frame();
+    }
+
+    public static Vector3 Hero { get { return PlayerController.inst.transform.position; } }
+    public static PlayerState State { get { return PlayerController.inst.player.State; } }
+
+    /// <summary>Runs frames until the hero has run to x, and at most 20 s.</summary>
+    public static void RunTo(float x)
+    {
+        for (int i = 0; i < 1200 && Hero.x < x; i++)
+            Engine.Frame();
+        Assert.True(Hero.x >= x, "the hero stopped at " + Hero);
+    }
+
+    public static UIScreen Screen(string name)
+    {
+        return UIManager.screens.First(s => s.name == name);
+    }
+
+    public static string[] ActiveScreens()
+    {
+        return UIManager.screens.Where(s => s.gameObject.activeSelf).Select(s => s.name).ToArray();
+    }
+
+    /// <summary>From the main menu into a level, with the hero waiting for a tap.</summary>
+    public static void StartLevel(int level)
+    {
+        Click("PlayBtn");
+        Click("Level" + level);
+        Assert.True(PlayerController.inst.waitForTap);
+    }
+}
