@@ -100,10 +100,11 @@ public static class Program
         return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
     }
 
-    /// <summary>The component T on an active object of that name on an active screen.</summary>
+    /// <summary>The component T on an active object of that name on an active screen, the screens
+    /// shown over others first.</summary>
     static T Active<T>(string name) where T : Component
     {
-        T found = UIManager.screens.Where(s => s.gameObject.activeInHierarchy)
+        T found = UIManager.screens.AsEnumerable().Reverse().Where(s => s.gameObject.activeInHierarchy)
             .SelectMany(s => s.gameObject.GetComponentsInChildren<T>()).FirstOrDefault(c => c.name == name);
         if (found == null)
             throw new ArgumentException("no active " + typeof(T).Name + " named " + name);

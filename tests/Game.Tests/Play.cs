@@ -15,12 +15,13 @@ static class Play
 {
     static StringWriter output;
 
-    public static void Start(RuntimePlatform platform = RuntimePlatform.Android)
+    public static void Start(RuntimePlatform platform = RuntimePlatform.Android, bool keepPrefs = false)
     {
         Engine.Reset();
         Application.platform = platform;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        PlayerPrefs.DeleteAll();
+        if (!keepPrefs)
+            PlayerPrefs.DeleteAll();
         output = new StringWriter();
         Console.SetOut(output);
         MainScene.Load();
@@ -35,9 +36,10 @@ static class Play
         return text;
     }
 
+    /// <summary>The named T on an active screen, the screens shown over others first.</summary>
     public static T Find<T>(string name) where T : Component
     {
-        return UIManager.screens.Where(s => s.gameObject.activeInHierarchy)
+        return UIManager.screens.AsEnumerable().Reverse().Where(s => s.gameObject.activeInHierarchy)
             .SelectMany(s => s.gameObject.GetComponentsInChildren<T>()).FirstOrDefault(c => c.name == name);
     }
 
@@ -68,13 +70,23 @@ static class Play
     public static Vector3 Hero { get { return PlayerController.inst.transform.position; } }
     public static PlayerState State { get { return PlayerController.inst.player.State; } }
 
-    /// <summary>Runs frames until the hero has run to x, and at most 20 s.</summary>
-    public static void RunTo(float x)
+    /// <summary>Runs frames until done, and at most 20 s.</summary>
+    public static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1200 && Hero.x < x; i++)
+        for (int i = 0; i < 1200 && !done(); i++)
             Engine.Frame();
-        Assert.True(Hero.x >= x, "the hero stopped at " + Hero);
+        Assert.True(done(), "not reached; the hero is at " + Hero + ", " + State);
     }
+
+    /// <summary>Jumps once the hero has run to x.</summary>
+    public static void JumpAt(float x)
+    {
+        Until(() => Hero.x >= x);
+        Press(KeyCode.Space);
+        Assert.Equal(PlayerState.Jump, State);
+    }
+
+    public static bool Hidden { get { return !PlayerController.inst.gameObject.activeSelf; } }
 
     public static UIScreen Screen(string name)
     {
