@@ -51,38 +51,43 @@ public abstract class UITweener : MonoBehaviour
     }
 }
 
-public class TweenScale : UITweener
+/// <summary>A tween between two vectors, written to the value each frame.</summary>
+public abstract class TweenVector3 : UITweener
 {
     public Vector3 from, to;
 
+    protected abstract Vector3 value { get; set; }
+
     protected override void Sample(float factor)
     {
-        transform.localScale = from * (1f - factor) + to * factor;
+        value = from * (1f - factor) + to * factor;
     }
 
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : TweenVector3, new()
     {
-        TweenScale tween = Begin<TweenScale>(go, duration);
-        tween.from = go.transform.localScale;
-        tween.to = scale;
+        T tween = Begin<T>(go, duration);
+        tween.from = tween.value;
+        tween.to = target;
         return tween;
     }
 }
 
-public class TweenPosition : UITweener
+public class TweenScale : TweenVector3
 {
-    public Vector3 from, to;
+    protected override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
-    protected override void Sample(float factor)
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
-        transform.localPosition = from * (1f - factor) + to * factor;
+        return Begin<TweenScale>(go, duration, scale);
     }
+}
+
+public class TweenPosition : TweenVector3
+{
+    protected override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 position)
     {
-        TweenPosition tween = Begin<TweenPosition>(go, duration);
-        tween.from = go.transform.localPosition;
-        tween.to = position;
-        return tween;
+        return Begin<TweenPosition>(go, duration, position);
     }
 }
