@@ -17,6 +17,17 @@ public class PlayTests
         Play.Until(() => Play.Hidden);
     }
 
+    /// <summary>The key down holds the hero: Idle, and still for half a second.</summary>
+    static Vector3 HeldStill(KeyCode key)
+    {
+        Play.Press(key);
+        Vector3 at = Play.Hero;
+        Play.Wait(0.5f);
+        Assert.Equal(PlayerState.Idle, Play.State);
+        Assert.Equal(at, Play.Hero);
+        return at;
+    }
+
     static void Ads(int skips, int cooldown)
     {
         AdManager ads = GameManager.inst.adManager;
@@ -38,11 +49,7 @@ public class PlayTests
         Play.Until(() => Play.State == PlayerState.Climb);
 
         // Held on the ladder, then on up.
-        Play.Press(KeyCode.LeftControl);
-        float y = Play.Hero.y;
-        Play.Wait(0.5f);
-        Assert.Equal(PlayerState.Idle, Play.State);
-        Assert.Equal(y, Play.Hero.y);
+        HeldStill(KeyCode.LeftControl);
         Play.Release(KeyCode.LeftControl);
         Assert.Equal(PlayerState.Climb, Play.State);
 
@@ -126,12 +133,7 @@ public class PlayTests
         Play.StartLevel(1);
         Play.Press(KeyCode.Space);
         Play.Wait(0.2f);
-        Play.Press(KeyCode.DownArrow);
-        float x = Play.Hero.x;
-        Play.Wait(0.5f);
-        Assert.Equal(PlayerState.Idle, Play.State);
-        Assert.Equal(x, Play.Hero.x);
-
+        float x = HeldStill(KeyCode.DownArrow).x;
         Play.Release(KeyCode.DownArrow);
         Play.Wait(0.2f);
         Assert.Equal(PlayerState.Walk, Play.State);
