@@ -14,8 +14,8 @@ public class LevelSelectionScreen : UIScreen
         GameObject highest = null;
         for (int i = 0; i < btnList.Count; i++)
         {
-            int level;
-            if (btnList[i].name.StartsWith("Level") && int.TryParse(btnList[i].name.Substring(5), out level))
+            int level = LevelOf(btnList[i]);
+            if (level > 0)
             {
                 btnList[i].GetComponent<Button>().interactable = level <= unlocked;
                 if (level <= unlocked)
@@ -37,14 +37,13 @@ public class LevelSelectionScreen : UIScreen
 
         if (SelectedBtn != null)
         {
-            int level;
             if (SelectedBtn.name == "LeftArrowBtn")
             {
                 OnBackBtn();
             }
-            else if (SelectedBtn.name.StartsWith("Level") && int.TryParse(SelectedBtn.name.Substring(5), out level))
+            else if (LevelOf(SelectedBtn) > 0)
             {
-                GameManager.inst.startLevel = level;
+                GameManager.inst.startLevel = LevelOf(SelectedBtn);
                 UIManager.Activate("GamePlayScreen");
             }
         }
@@ -52,6 +51,18 @@ public class LevelSelectionScreen : UIScreen
         {
             Debug.LogError("OnButtonClick but SelectedBtn is null. Should never happen. Investigate stack trace.");
         }
+    }
+
+    //-------------------------------------------------------------
+    /// <summary>
+    /// N for a button named LevelN, else 0.
+    /// </summary>
+    private static int LevelOf(GameObject button)
+    {
+        int level;
+        if (button.name.StartsWith("Level") && int.TryParse(button.name.Substring(5), out level))
+            return level;
+        return 0;
     }
 
     //-------------------------------------------------------------

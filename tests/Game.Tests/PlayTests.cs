@@ -28,6 +28,14 @@ public class PlayTests
         return at;
     }
 
+    /// <summary>A start with level 2 open and the ad skips and cooldown set to none.</summary>
+    static void StartWithAdsDue(RuntimePlatform platform = RuntimePlatform.Android)
+    {
+        Play.Start(platform);
+        Unlock(2);
+        Ads(0, 0);
+    }
+
     static void Ads(int skips, int cooldown)
     {
         AdManager ads = GameManager.inst.adManager;
@@ -192,9 +200,7 @@ public class PlayTests
         Assert.DoesNotContain("[interstitial ad]", output);
 
         // A paid build shows none.
-        Play.Start();
-        Unlock(2);
-        Ads(0, 0);
+        StartWithAdsDue();
         JRClientSettingsManager.instance.isPaidVersion = true;
         try
         {
@@ -209,9 +215,7 @@ public class PlayTests
         Assert.False(UIManager.isActive("AdBannerScreen"));
 
         // A shown ad pauses the game; the music comes back when it is hidden, the hero on resume.
-        Play.Start();
-        Unlock(2);
-        Ads(0, 0);
+        StartWithAdsDue();
         Play.StartLevel(2);
         DieAtFirstEnemy();
         output = Play.Output();
@@ -228,9 +232,7 @@ public class PlayTests
     [Fact]
     public void BannerWhenNoInterstitialCouldBeTried()
     {
-        Play.Start();
-        Unlock(2);
-        Ads(0, 0);
+        StartWithAdsDue();
         Application.internetReachability = NetworkReachability.NotReachable;
         Play.StartLevel(2);
         DieAtFirstEnemy();
@@ -248,9 +250,7 @@ public class PlayTests
         Assert.Equal("Banner2", Play.Find<Image>("BannerBtn").sprite.name);
 
         // No banners for this platform: the screen closes itself.
-        Play.Start(RuntimePlatform.LinuxPlayer);
-        Unlock(2);
-        Ads(0, 0);
+        StartWithAdsDue(RuntimePlatform.LinuxPlayer);
         Application.internetReachability = NetworkReachability.NotReachable;
         Play.StartLevel(2);
         DieAtFirstEnemy();
