@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    const string Usage = "commands: press KEY | release KEY | mouse 0|1 down|up | touch X Y began|ended | click NAME | type NAME TEXT | wait SECONDS | pause on|off | call OBJECT METHOD";
+    const string Usage = "commands: press KEY | release KEY | mouse 0|1 down|up | touch X Y began|ended | click NAME | type NAME TEXT | wait SECONDS | pause on|off | network off|on | call OBJECT METHOD";
 
     public static void Main(string[] args)
     {
@@ -77,17 +77,23 @@ public static class Program
             case "pause":
                 Engine.SendApplicationPause(words[1] == "on");
                 return 1;
+            case "network":
+                Application.internetReachability = words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+                return 1;
             case "call":
                 GameObject target = GameObject.Find(words[1]);
                 if (target == null)
                     throw new ArgumentException("no active object " + words[1]);
                 foreach (Component c in target.GetComponents<Component>())
                 {
-                    MethodInfo method = c.GetType().GetMethod(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                    if (method != null)
+                    for (Type type = c.GetType(); type != null; type = type.BaseType)
                     {
-                        method.Invoke(c, null);
-                        return 1;
+                        MethodInfo method = type.GetMethod(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                        if (method != null)
+                        {
+                            method.Invoke(c, null);
+                            return 1;
+                        }
                     }
                 }
                 throw new ArgumentException("no method " + words[2] + " on " + words[1]);
@@ -121,8 +127,10 @@ public static class Program
                 Button button = t.GetComponent<Button>();
                 Text text = t.GetComponent<Text>();
                 InputField field = t.GetComponent<InputField>();
+                Image image = t.GetComponent<Image>();
                 if (button != null)
-                    Console.WriteLine("  [" + t.name + "]" + (button.interactable ? "" : " (off)"));
+                    Console.WriteLine("  [" + t.name + "]" + (button.interactable ? "" : " (off)")
+                        + (image != null && image.sprite != null ? " " + image.sprite.name : ""));
                 if (text != null && text.text != string.Empty)
                     Console.WriteLine("  " + t.name + ": " + text.text);
                 if (field != null)

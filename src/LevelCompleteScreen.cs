@@ -12,6 +12,9 @@ public class LevelCompleteScreen : UIScreen
     {
         base.OnShow();
         playGamesManager.triggerAchievement("completed_level_" + GameManager.inst.Level);
+        // Play ends here: no tap reaches the hero and a background pause opens no pause screen.
+        InputManager.inst.isGamePlay = false;
+        UIManager.Deactivate("GamePlayScreen");
     }
 
     //-------------------------------------------------------------

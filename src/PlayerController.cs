@@ -95,6 +95,12 @@ public class PlayerController : MonoBehaviour
         transform.position = position;
     }
 
+    // A hero that leaves play, hidden or with its level, stays still until InitiateLevel.
+    void OnDisable()
+    {
+        activated = false;
+    }
+
     private void Fall()
     {
         velocityY = 0f;
@@ -113,9 +119,10 @@ public class PlayerController : MonoBehaviour
     public void OnTapRightDown()
     {
         if (!gameObject.activeSelf)
-            return;
-
-        if (waitForTap)
+        {
+            Respawn();
+        }
+        else if (waitForTap)
         {
             Go();
         }

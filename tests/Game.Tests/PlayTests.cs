@@ -43,6 +43,13 @@ public class PlayTests
         typeof(AdManager).GetField("interstitialCooldown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ads, cooldown);
     }
 
+    static void PauseInBackground()
+    {
+        Engine.SendApplicationPause(true);
+        Engine.SendApplicationPause(false);
+        Engine.Frame();
+    }
+
     [Fact]
     public void Level1PlayedToTheDoor()
     {
@@ -70,7 +77,15 @@ public class PlayTests
         Assert.Empty(PlayerController.inst.checkPoints);
         Assert.Equal(2, GameManager.inst.LevelsUnlocked);
 
+        // Play has ended: a tap moves no hero and a background pause opens no pause screen.
+        Play.Press(KeyCode.Space);
+        PauseInBackground();
+        Assert.DoesNotContain("♪ Jump", Play.Output());
+        Assert.False(InputManager.inst.isGamePlay);
+        Assert.Equal(new[] { "LevelCompleteScreen" }, Play.ActiveScreens());
+
         Play.Click("LevelSelectBtn");
+        PauseInBackground();
         Assert.Equal(new[] { "LevelSelectionScreen" }, Play.ActiveScreens());
         UIScreen levelSelection = Play.Screen("LevelSelectionScreen");
         Assert.True(Play.Find<Button>("Level2").interactable);
@@ -126,8 +141,9 @@ public class PlayTests
         Unlock(2);
         Play.StartLevel(2);
         DieAtFirstEnemy();
-        Play.Release(KeyCode.LeftControl);
+        Play.Press(KeyCode.Space);
         Assert.Equal(new Vector3(0f, 0.8f, 0f), Play.Hero);
+        Assert.True(PlayerController.inst.waitForTap);
         Assert.Equal(0f, GameManager.inst.RunningTime);
         Play.Press(KeyCode.Space);
         Play.Wait(0.5f);
@@ -173,10 +189,16 @@ public class PlayTests
         Assert.True(PlayerController.inst.waitForTap);
         Assert.Equal(new[] { "GamePlayScreen" }, Play.ActiveScreens());
 
+        Play.Press(KeyCode.Space);
         Play.Press(KeyCode.Escape);
         Play.Click("MainMenuBtn");
         Assert.Equal(new[] { "MainMenuScreen" }, Play.ActiveScreens());
         Assert.False(GameManager.inst.levelLoader.gameObject.activeSelf);
+
+        // Left mid-run, the hero does not fall when a level is entered again.
+        Play.Output();
+        Play.StartLevel(1);
+        Assert.DoesNotContain("♪ Jump", Play.Output());
     }
 
     [Fact]
