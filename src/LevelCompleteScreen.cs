@@ -45,6 +45,5 @@ public class LevelCompleteScreen : UIScreen
     {
         GameManager.inst.tutorial.HideAll();
         UIManager.Activate("LevelSelectionScreen");
-        UIManager.Deactivate("GamePlayScreen");
     }
 }
