@@ -195,11 +195,10 @@ public class GameManager : MonoBehaviour {
         levelLoader.enemyParent.gameObject.SetActive(false);
 
         ResetTime();
-        // Levels with no saved data fall back to startLevel. Because the Level setter calls
-        // InitiateGame itself when the value changes, this case loads the level twice (nested,
-        // then here). If startLevel also has no data, this keeps recursing.
+        // Levels with no saved data fall back to startLevel. The backing field is set, because the
+        // Level setter would call InitiateGame again.
         if (FileIO.Load<List<ObjInfo>>("LevelData" + Level, true) == null || FileIO.Load<List<ObjInfo>>("LevelData" + Level, true).Count == 0 ) {
-            Level = startLevel;           
+            level = startLevel;           
         }
         levelLoader.LoadLevel(Level);
         

@@ -18,7 +18,10 @@ public class Player : IStateObserverable
             {
                 state = value;
                 // Raised only on a real change, so setting the same state twice notifies nobody.
-                OnValueChanged(value);
+                if (OnValueChanged != null)
+                {
+                    OnValueChanged(value);
+                }
             } 
         }
     }

@@ -30,9 +30,8 @@ public class PlayerAnimation : IStateObserver
                 PlayRunAnim();
                 AudioManager.inst.Play(AudioType.FootSteps);
                 break;
-            // Jump leaves isClimb as it was, so an Idle after a jump from a ladder still counts as
-            // climbing.
             case PlayerState.Jump:
+                isClimb = false;
                 PlayJumpAnim();
                 AudioManager.inst.Play(AudioType.Jump);
                 break;
