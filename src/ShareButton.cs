@@ -18,12 +18,9 @@ public class ShareButton : MonoBehaviour
     {
         if (move)
         {
-            // This instance is replaced by the one Begin returns on the next line.
-            TweenPosition tween = new TweenPosition();
-            
             // Uses world position plus the offset as the target.
             Vector3 to = transform.position + tweeningVector;
-            tween = TweenPosition.Begin(gameObject, tweeningduration, to);
+            TweenPosition tween = TweenPosition.Begin(gameObject, tweeningduration, to);
             tween.style = UITweener.Style.PingPong;
             
             return;
@@ -32,12 +29,10 @@ public class ShareButton : MonoBehaviour
         // Ignored when move is also set, because the move branch returns first.
         if (scale)
         {
-            TweenScale tween = new TweenScale();
-            
             // Only the x of tweeningVector is used, as a uniform factor: a 0.1 scale with x = 1.2
             // tweens to 0.12.
             Vector3 to = transform.localScale * tweeningVector.x;
-            tween = TweenScale.Begin(gameObject, tweeningduration, to);
+            TweenScale tween = TweenScale.Begin(gameObject, tweeningduration, to);
             tween.style = UITweener.Style.PingPong;
             
             return;
