@@ -52,8 +52,7 @@ public class AudioManager : MonoBehaviour {
 	public int Sound {
 		// Get
 		get {
-			int sound = PlayerPrefs.GetInt("Sound", 1);
-            return sound;
+			return PlayerPrefs.GetInt("Sound", 1);
 		}
 		
 		// Set
@@ -71,8 +70,7 @@ public class AudioManager : MonoBehaviour {
 	public int Music {
 		// Get
 		get {
-			int musicOn = PlayerPrefs.GetInt("Music", 1);
-            return musicOn;
+			return PlayerPrefs.GetInt("Music", 1);
 		}
 		
 		// Set

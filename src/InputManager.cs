@@ -141,7 +141,6 @@ public class InputManager : MonoBehaviour, IInputObserverable {
 
     private InputState getSwipeDirection(Touch touch) {
         Vector2 dir = touch.position - fingerStartPos;
-        Vector2 swipeType = Vector2.zero;
 
         InputState ret = InputState.None;
             

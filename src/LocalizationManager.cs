@@ -18,11 +18,8 @@ using UnityEngine;
 
 		static LocalizationManager()
 		{
-            SystemLanguage tempLan = Application.systemLanguage;
-            String tempPath = "Loca/";
-
 			// An English file missing as well only logs an error and leaves the dictionary empty.
-			LoadLoca(tempLan, tempPath);
+			LoadLoca(Application.systemLanguage, "Loca/");
 		}
 
 		static void LoadLoca(SystemLanguage aLanguage, string aPathToLoca)
@@ -113,10 +110,7 @@ using UnityEngine;
 				if(secondTry)
 					return null;
 
-                SystemLanguage tempLan = Application.systemLanguage;
-                String tempPath = "Loca/";
-
-				LoadLoca(tempLan, tempPath);
+				LoadLoca(Application.systemLanguage, "Loca/");
 				return getLocalizedText(aKey , string.Empty, true);
 			}
 		}

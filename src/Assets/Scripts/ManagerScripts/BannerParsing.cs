@@ -54,14 +54,7 @@ namespace Assets.Scripts.ManagerScripts {
 
         public static Sprite loadSprite(string aLocalFolder, string aSpriteName){
 
-            string spritePath = aLocalFolder + aSpriteName;
-
-            Sprite sprite = Resources.Load<Sprite>(spritePath);
-            if (null != sprite) {
-                return sprite;
-            } else {
-                return null;
-            }
+            return Resources.Load<Sprite>(aLocalFolder + aSpriteName);
         }
     }
 }
