@@ -37,14 +37,14 @@ public class AudioManager : MonoBehaviour {
 				
 				AudioClip clip;
 				// Clips are cached by name, so AudioType names must match clip asset names under
-				// Resources/Sounds. A failed load adds null to the cache and Notify then throws.
+				// Resources/Sounds. A failed load adds null to the cache and PlayClip then throws.
 				if (clips.Exists(t => t.name == audio.ToString())) {
 					clip = clips.First(t => t.name == audio.ToString());
 				} else {
 					clip = Resources.Load<AudioClip>("Sounds/" + value);
 					clips.Add(clip);
 				}
-				Notify(clip);
+				PlayClip(clip);
 			}
 		}
 	}
@@ -147,7 +147,7 @@ public class AudioManager : MonoBehaviour {
 	/// Plays the specified clip.
 	/// </summary>
 	/// <param name="clip">Clip.</param>
-	void Notify(AudioClip clip) {
+	void PlayClip(AudioClip clip) {
 		
 		AudioSource source = null;
 		if (clip.name != "BG") {

@@ -148,41 +148,41 @@ public class LevelCreator : MonoBehaviour
             }
         }
 
-        // This fills only the first tempObj.Length children, so numOfChilds must equal the count
+        // This fills only the first infos.Length children, so numOfChilds must equal the count
         // that SetChildTransform filters; a larger count leaves unpositioned active children.
         SetChildTransform(childList, prefab.tag);
     }
 
     void SetChildTransform(List<Transform> childList, string tag)
     {
-        ObjInfo[] tempObj = null;
+        ObjInfo[] infos = null;
 
         // Records are matched by tag when objType is empty and by enemy type otherwise, so callers
         // must reset objType before loading non-enemy kinds.
         if (string.IsNullOrEmpty(objType))
-            tempObj = objInfoList.Where(t => t.tag == tag).ToArray();
+            infos = objInfoList.Where(t => t.tag == tag).ToArray();
         else
-            tempObj = objInfoList.Where(t => t.type == objType).ToArray();
+            infos = objInfoList.Where(t => t.type == objType).ToArray();
 
 
         // The filter order follows objInfoList order, which comes from the save's child order, so
         // names and positions map back to the same slots.
-        for (int i = 0; i < tempObj.Length; i++)
+        for (int i = 0; i < infos.Length; i++)
         {
-            childList[i].name = tempObj[i].name;
-            childList[i].position = new Vector3(tempObj[i].xPos, tempObj[i].yPos, 0);
+            childList[i].name = infos[i].name;
+            childList[i].position = new Vector3(infos[i].xPos, infos[i].yPos, 0);
             // Z scale copies X scale because only two scale values are stored.
-            childList[i].localScale = new Vector3(tempObj[i].xScale, tempObj[i].yScale, tempObj[i].xScale);
-            childList[i].localRotation = Quaternion.Euler(0, 0, tempObj[i].zRotation);
+            childList[i].localScale = new Vector3(infos[i].xScale, infos[i].yScale, infos[i].xScale);
+            childList[i].localRotation = Quaternion.Euler(0, 0, infos[i].zRotation);
 
             switch (tag)
             {
                 case "Enemy":
                     {
-                        AddComponent(tempObj[i].type, childList[i].gameObject);
+                        SetEnemyLayer(infos[i].type, childList[i].gameObject);
 
 
-                        childList[i].GetComponent<Enemy>().id = tempObj[i].id;
+                        childList[i].GetComponent<Enemy>().id = infos[i].id;
                     }
                     break;
                 case "Ladder":
@@ -203,7 +203,7 @@ public class LevelCreator : MonoBehaviour
         }
     }
 
-    public void AddComponent(string type, GameObject target)
+    public void SetEnemyLayer(string type, GameObject target)
     {
         // The default enemy layer is 8; Bat and RotatingSpike get layer 9 instead.
         target.layer = 8;
@@ -272,10 +272,10 @@ public class LevelCreator : MonoBehaviour
         }
 
         // Throws InvalidOperationException if the file has no "Player" record.
-        ObjInfo temp = objInfoList.First(t => t.tag == "Player");
+        ObjInfo playerInfo = objInfoList.First(t => t.tag == "Player");
         playerObj.SetActive(true);
-        playerObj.transform.position    = new Vector3(temp.xPos, temp.yPos, 0);
-        playerObj.transform.localScale  = new Vector3(temp.xScale, temp.yScale, temp.xScale);
+        playerObj.transform.position    = new Vector3(playerInfo.xPos, playerInfo.yPos, 0);
+        playerObj.transform.localScale  = new Vector3(playerInfo.xScale, playerInfo.yScale, playerInfo.xScale);
     }
 
     /// <summary>
@@ -284,10 +284,10 @@ public class LevelCreator : MonoBehaviour
     /// </summary>
     public void ResetLevel()
     {
-        ObjInfo temp = objInfoList.First(t => t.tag == "Player");
+        ObjInfo playerInfo = objInfoList.First(t => t.tag == "Player");
         playerObj.SetActive(true);
-        playerObj.transform.position    = new Vector3(temp.xPos, temp.yPos, 0);
-        playerObj.transform.localScale  = new Vector3(temp.xScale, temp.yScale, temp.xScale);
+        playerObj.transform.position    = new Vector3(playerInfo.xPos, playerInfo.yPos, 0);
+        playerObj.transform.localScale  = new Vector3(playerInfo.xScale, playerInfo.yScale, playerInfo.xScale);
     }
 
     void DeleteChild(Transform parent)

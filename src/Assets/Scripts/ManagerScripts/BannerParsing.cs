@@ -45,10 +45,10 @@ namespace Assets.Scripts.ManagerScripts {
         /// <summary>
         /// Empty segments, such as from a trailing comma, are kept as empty strings.
         /// </summary>
-        private static void parseLine(ref List<string> aUrlList, string aLine) {
+        private static void parseLine(ref List<string> aList, string aLine) {
             string[] lineSplit = aLine.Split(',');
-            foreach (string url in lineSplit) {
-                aUrlList.Add(url);
+            foreach (string entry in lineSplit) {
+                aList.Add(entry);
             }
         }
 
