@@ -9,11 +9,6 @@ public class SettingScreen : UIScreen
 {
     [SerializeField] NativeShare shareScript;
 
-
-    public SettingScreen()
-    {
-    }
-
     
     public override void OnButtonClick ()
     {

@@ -20,11 +20,6 @@ public abstract class UIScreen : MonoBehaviour, IInputObserver
 	
 	GameObject _cachedGameObject;
 	Transform _cachedTransform;
-	
-	protected UIScreen ()
-	{
-
-	}
 
 
 	
@@ -203,7 +198,7 @@ public abstract class UIScreen : MonoBehaviour, IInputObserver
         // The clicked object is taken from the EventSystem's current selection, so SelectedBtn is
         // the button just clicked.
         if (EventSystem.current != null)
-            SelectedBtn = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+            SelectedBtn = EventSystem.current.currentSelectedGameObject;
         else
             Debug.LogError("EventSystem.current is null. Ignoring");
 

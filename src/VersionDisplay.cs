@@ -7,9 +7,6 @@ using System;
 public class VersionDisplay : MonoBehaviour
 {
 	public UnityEngine.UI.Text textScript;
-	public VersionDisplay()
-	{
-	}
 
 	void Start()
 	{
